@@ -194,11 +194,6 @@ namespace Ixberex
             m_CoverImg.gameObject.SetActive(false);
             CallBack();
             TMonoSingleton<UIMgr>.S.OpenPanel(CreditUI.CreditJackpotPopPanel, m_RwdId, id, cash);
-            if (m_IsTest)
-            {
-                TSingleton<EventSystem>.S.Send(CreditEventID.CreditRefreshDrawTestDatas, m_RwdId);
-            }
-                
         }
 
         public void StartDraw(Action _callback)

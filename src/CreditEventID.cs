@@ -1,0 +1,18 @@
+namespace Ixberex
+{
+    public enum CreditEventID
+    {
+        OnCreditTaskChecked,
+        OnCreditTaskRewardVerified,
+        OnJackPotActDone,
+        OnCreditRequestTimeout,
+        CreditRefreshDrawTestDatas,
+        OnCreditDoWithdrawSign,
+        OnCreditTimeTick,
+        OnCreditPtUpdate,
+        OnCreditWithdrawInfoFetched,
+        OnCreditUserInfoFetched,
+        OnCreditInviteInfoFetched,
+        OnCreditSettingBack
+    }
+}

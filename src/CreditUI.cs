@@ -1,0 +1,12 @@
+namespace Ixberex
+{
+    public enum CreditUI
+    {
+        CreditWithdrawPanel,
+        CreditWithdrawCommitPanel,
+        CreditWithdrawConfirmPanel,
+        CreditPopRecordPanel,
+        CreditJackpotPopPanel,
+        CreditPrizeAddressPanel
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Base of the views that fill a row of a list.
+    /// </summary>
+    public class IUListItemView : MonoBehaviour
+    {
+    }
+}

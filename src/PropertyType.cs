@@ -1,0 +1,12 @@
+namespace Ixberex
+{
+    public enum PropertyType
+    {
+        Coin,
+        CoinBagPiece,
+        IphonePiece,
+        TvPiece,
+        IphoneSuperPiece,
+        TvSuperPiece
+    }
+}
