@@ -27,9 +27,6 @@ namespace SydaTia.Game
             return dataList.Find(p => p.id == id);
         }
 
-        /// <summary>
-        /// The row whose reward is submitted to the server under this id, else null.
-        /// </summary>
         public static TDCreditJackpotItem GetAchievementConf(string id)
         {
             return dataList.Find(p => p.portId == id);

@@ -12,7 +12,6 @@ namespace Ixberex
         public static int inviteValid;
         private static readonly Random s_Random = new Random();
 
-        /// <summary>Credits value, or an amount of its own when value is 0, and answers the new balance.</summary>
         public static CreditHttpPortData.Mission_Submit.SubData MissionSubmit(string id, int value)
         {
             if (!online)

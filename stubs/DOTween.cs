@@ -57,7 +57,6 @@ namespace DG.Tweening
             return this;
         }
 
-        /// <summary>Moves the value to where the elapsed time puts it; true once the last loop is done.</summary>
         internal bool Step(float seconds)
         {
             m_Elapsed += seconds;

@@ -40,7 +40,7 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
 
-        /// <summary>Sizes the image for the renderer; there is none here.</summary>
+        // Sizes the image for the renderer; there is none here.
         public void SetNativeSize()
         {
         }

@@ -236,7 +236,6 @@ namespace UnityEngine
         private static readonly List<(IEnumerator routine, double at)> s_Waiting = new List<(IEnumerator, double)>();
         private static double s_Time;
 
-        /// <summary>Advances the clock one frame: resumes the coroutines that are due, then steps the tweens.</summary>
         public static void Tick(float seconds)
         {
             s_Time += seconds;
@@ -246,7 +245,6 @@ namespace UnityEngine
             Frame?.Invoke(seconds);
         }
 
-        /// <summary>Sets a serialized field as the editor would.</summary>
         public static void Set(object target, string field, object value) => Fields(target.GetType()).First(p => p.Name == field).SetValue(target, value);
 
         internal static IEnumerable<FieldInfo> Fields(Type type)
