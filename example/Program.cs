@@ -37,13 +37,15 @@ Scene.Dump(daily.gameObject);
 
 Console.WriteLine("== prize wheel");
 var jackpot = DataClassHandler<CreditJackpotData>.data;
+var wheelPanel = Scene.Panel();
 var wheel = Scene.DrawGroup();
-wheel.Init(panel);
+wheel.Init(wheelPanel);
 wheel.StartDraw(() => Console.WriteLine("draw done"));
 while (!wheel.IsDrawStop())
 {
     Engine.Tick(0.05f);
 }
+ui.ClosePanel(wheelPanel);
 Console.WriteLine($"balance {local.strPt}, coin bag {jackpot.m_TotalCoinsChip}, phone {jackpot.m_PhoneChip}, super {jackpot.m_SuperPhoneChip}");
 
 Console.WriteLine("== prize wheel, test mode");
