@@ -21,6 +21,7 @@ public class CreditTests
 
     public CreditTests()
     {
+        // Each test starts with no event handlers and fresh save data.
         foreach (var type in new[] { typeof(EventSystem), typeof(CreditLocalData), typeof(CreditJackpotData) })
         {
             typeof(TSingleton<>).MakeGenericType(type).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
