@@ -23,7 +23,7 @@ namespace Ixberex
             m_TxtDes.text = m_Conf.des;
             m_ImgIcon.SetNativeSize();
 
-            CheckSetTest(_isTest);
+            CheckSetTest(panel, _isTest);
         }
 
         public SydaTia.Game.TDCreditJackpotItem GetData()
@@ -42,15 +42,15 @@ namespace Ixberex
 
         private int m_CurDrawTime = 0;
 
-        private void CheckSetTest(bool _istest)
+        private void CheckSetTest(AbstractPanel panel, bool _istest)
         {
             if (_istest)
             {
                 testRoot.SetActive(true);
                 // Unregistering before registering keeps a repeated Init from adding a second
-                // handler.
+                // handler; the panel drops it when it closes.
                 TSingleton<EventSystem>.S.UnRegister(CreditEventID.CreditRefreshDrawTestDatas, TestCreditRefreshDrawTestDatas);
-                TSingleton<EventSystem>.S.Register(CreditEventID.CreditRefreshDrawTestDatas, TestCreditRefreshDrawTestDatas);
+                panel.RegisterEvent<CreditEventID>(CreditEventID.CreditRefreshDrawTestDatas, TestCreditRefreshDrawTestDatas);
             }
             else
             {

@@ -99,6 +99,10 @@ public class CreditTests
             Assert.Equal($"当前抽到次数:{hits[id]}", Scene.Find<Text>(Cell(wheel, id), "m_TextCurTime").text);
         }
         Assert.Equal($"存档数量:{hits[2]}", Scene.Find<Text>(Cell(wheel, 2), "m_TextSaveTime").text);
+        // Once its panel is closed, the cells no longer count draws.
+        m_UI.ClosePanel(m_Panel);
+        Send(CreditEventID.CreditRefreshDrawTestDatas, 0);
+        Assert.Equal($"当前抽到次数:{hits[0]}", Scene.Find<Text>(Cell(wheel, 0), "m_TextCurTime").text);
     }
 
     [Fact]
